@@ -4,9 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using WindowsAppDataConverter.Properties;
-using DataValidation;
-using PublicClassLibrary;
-using IOHelper;
+using static WindowsAppDataConverter.DataValidation;
 
 namespace WindowsAppDataConverter
 {
