@@ -196,7 +196,7 @@ namespace WindowsAppDataConverter
 			}			
 		}
 		
-		public static int FolderCount(string CurrentDirectory)
+		public static int FolderCount(string CurrentDirectory, string FileFormat)
 		{
 			int i1 = 0;
 			int i2 = 0;
@@ -204,10 +204,10 @@ namespace WindowsAppDataConverter
 			{
 				foreach (string path in Directory.GetDirectories(CurrentDirectory))
 				{
-					string[] audioFiles = Directory.GetFiles(path, "*.wav");
+					string[] audioFiles = Directory.GetFiles(path, "*." + FileFormat);
 					if (audioFiles.GetLength(0) == 0)
 					{
-						i2 = i2 + FolderCount(path);
+						i2 = i2 + FolderCount(path, FileFormat);
 					}
 					else
 					{
@@ -246,13 +246,13 @@ namespace WindowsAppDataConverter
 						
 					if (path.ToLower().Contains(search_hint.ToLower()))
 					{
-						return path.Replace(folderX.ToString() + "\\",string.Empty);
+						return path.Replace(folderX.ToString() + Path.DirectorySeparatorChar,string.Empty);
 					}
 				}
 				
 				if (tempString != string.Empty)
 				{
-					return tempString.Replace(folderX.ToString() + "\\",string.Empty);
+					return tempString.Replace(folderX.ToString() + Path.DirectorySeparatorChar,string.Empty);
 				}
 				return string.Empty;
 			}
@@ -675,14 +675,14 @@ namespace WindowsAppDataConverter
 				if (Directory.Exists(strX))
 				{
 					((ProgressBar)formX.Controls["progressBarX"]).Value = 1;
-					string tempPath = strX + "\\EAC Log Files Summary.Txt";
+					string tempPath = strX + Path.DirectorySeparatorChar + "EAC Log Files Summary.Txt";
 					FileInfo Audiofile = new FileInfo(tempPath);
 					FileStream fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 					StreamWriter writer1 = new StreamWriter(fs0);
 					StringBuilder sbuildX = new StringBuilder();
 					bool boolX;
 					TotalCountX = 0;
-					TotalCountX = TotalCountX + FolderCount(strX);
+					TotalCountX = TotalCountX + FolderCount(strX, ((GroupBox)formX.Controls["grpFileFormat"]).Controls["txtSelectedValue"].Text.ToLower());
 						
 					if (TotalCountX > 100)
 					{
@@ -743,7 +743,7 @@ namespace WindowsAppDataConverter
 				List<Album> Album_List = new List<Album>();
 				List<Song> Song_List = new List<Song>();
 				
-				string tempPath = strX + "\\EAC Log Files Summary.Txt";
+				string tempPath = strX + Path.DirectorySeparatorChar + "EAC Log Files Summary.Txt";
 				FileInfo Audiofile = new FileInfo(tempPath);
 				FileStream fs0 = new FileStream(tempPath, FileMode.Open, FileAccess.Read);
 				StreamReader reader0 = new StreamReader(fs0);
@@ -764,7 +764,7 @@ namespace WindowsAppDataConverter
 
 				ProcessAudioListingsFile(formX, tempPath, strX, ref Artist_List, ref  Album_List, ref Song_List, ref CounterX);
 				
-				tempPath = strX + "\\Artists.Txt";
+				tempPath = strX + Path.DirectorySeparatorChar + "Artists.Txt";
 				Audiofile = new FileInfo(tempPath);
 				fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 				StreamWriter writer1 = new StreamWriter(fs0, Encoding.GetEncoding(1252));
@@ -779,7 +779,7 @@ namespace WindowsAppDataConverter
 				fs0.Close();
 				fs0.Dispose();
 				
-				tempPath = strX + "\\Albums.Txt";
+				tempPath = strX + Path.DirectorySeparatorChar + "Albums.Txt";
 				Audiofile = new FileInfo(tempPath);
 				fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 				writer1 = new StreamWriter(fs0, Encoding.GetEncoding(1252));
@@ -795,7 +795,7 @@ namespace WindowsAppDataConverter
 				fs0.Dispose();
 				
 				
-				tempPath = strX + "\\Songs.Txt";
+				tempPath = strX + Path.DirectorySeparatorChar + "Songs.Txt";
 				Audiofile = new FileInfo(tempPath);
 				fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 				writer1 = new StreamWriter(fs0, Encoding.GetEncoding(1252));
@@ -878,7 +878,7 @@ namespace WindowsAppDataConverter
 					tempStringBuilder.Append(tempPath);
 					i = i + 1;
 					
-					artist.SubRootPath = tempStringBuilder.ToString().Replace(AudioListingFilePath + "\\" ,string.Empty).Replace(CurrentDirectory + "\\" ,string.Empty);
+					artist.SubRootPath = tempStringBuilder.ToString().Replace(AudioListingFilePath + Path.DirectorySeparatorChar ,string.Empty).Replace(CurrentDirectory + Path.DirectorySeparatorChar ,string.Empty);
 					
 					reader0.ReadLine();
 					i = i + 1;
@@ -899,7 +899,7 @@ namespace WindowsAppDataConverter
 					{
 						if (tempString.Length <= 7 && tempString.Contains("Disc") || tempString.Contains("Disk") || tempString.Length <= 9 && tempString.Contains("Volume"))
 						{
-							stringX = tempPath.Substring(tempPath.LastIndexOf("\\") + 1);
+							stringX = tempPath.Substring(tempPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 							artist.Description = stringX.Substring(0,stringX.IndexOf(" - "));
 							album.Description = tempPath.Substring(tempPath.IndexOf(" - ") + 3) + " " + tempString;
 						}
@@ -1294,7 +1294,7 @@ namespace WindowsAppDataConverter
 					}
 					else
 					{
-						string[] audioFiles = Directory.GetFiles(path, "*." + tempString);
+						string[] audioFiles = Directory.GetFiles(path, "*." + tempString.ToLower()).OrderBy(f => f).ToArray();
 						
 						if (audioFiles.GetLength(0) == 0)
 						{
@@ -1306,7 +1306,7 @@ namespace WindowsAppDataConverter
 							((ListBox)formX.Controls["lstAudioFilesProcessed"]).Items.Clear();
 							foreach (string _item in audioFiles)
 							{
-								((ListBox)formX.Controls["lstAudioFilesProcessed"]).Items.Add(_item.Replace(CurrentDirectory + "\\",string.Empty));
+								((ListBox)formX.Controls["lstAudioFilesProcessed"]).Items.Add(_item.Replace(CurrentDirectory + Path.DirectorySeparatorChar,string.Empty));
 							}
 							((ListBox)formX.Controls["lstAudioFilesProcessed"]).Refresh();
 
@@ -1324,9 +1324,9 @@ namespace WindowsAppDataConverter
 								
 							stringbuilderX.AppendLine("________________________________________________________________________________________");
 							stringbuilderX.AppendLine();
-							stringbuilderX.AppendLine(CurrentDirectory.Replace(rootPath + "\\" , string.Empty));
+							stringbuilderX.AppendLine(CurrentDirectory.Replace(rootPath + Path.DirectorySeparatorChar , string.Empty));
 							stringbuilderX.AppendLine();
-							stringbuilderX.AppendLine(path.Replace(CurrentDirectory + "\\", "").ToString());
+							stringbuilderX.AppendLine(path.Replace(CurrentDirectory + Path.DirectorySeparatorChar, "").ToString());
 							stringbuilderX.AppendLine();
 							
 							string[] logFile = Directory.GetFiles(path, "*.log");
@@ -1350,7 +1350,7 @@ namespace WindowsAppDataConverter
 							ProcessLogFile(logFile[0],(int)audioFiles.GetLength(0), AllTrackProperties);
 							foreach (string _item in audioFiles)
 							{
-								stringbuilderX.AppendLine("   " + _item.Replace(path + "\\" ,""));
+								stringbuilderX.AppendLine("   " + _item.Replace(path + Path.DirectorySeparatorChar ,""));
 							}
 							stringbuilderX.AppendLine();
 							
