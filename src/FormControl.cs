@@ -137,7 +137,7 @@ namespace WindowsAppDataConverter
 				{
 					return 3;
 				}
-				else if (stringX.Contains("Copy Quality Good"))
+				else if (stringX.Contains("Copy Quality Excellent"))
 				{
 					return 2;
 				}
@@ -926,7 +926,7 @@ namespace WindowsAppDataConverter
 					}
 					else
 					{
-						artist.ID = tempInt2;
+						album.ArtistID = tempInt2;
 					}
 					
 					album.ID = album.ID + 1;
@@ -1000,8 +1000,8 @@ namespace WindowsAppDataConverter
 								}
 								else
 								{
-									tempString = tempString.Substring(0,tempString.LastIndexOf("-") - 5);
-									_song.CopyQualityID = DetermineCopyQuality(tempString.Substring(tempString.LastIndexOf("-") + 1));
+									_song.CopyQualityID = DetermineCopyQuality(tempString);
+									tempString = tempString.Substring(0,tempString.LastIndexOf("-") - 4);
 								}
 								
 								TimeSpan ts = TimeSpan.Parse("0:" + tempString);
