@@ -1296,7 +1296,7 @@ namespace WindowsAppDataConverter
 					{
 						string[] audioFiles = Directory.GetFiles(path, "*." + tempString.ToLower()).OrderBy(f => f).ToArray();
 						
-						if (audioFiles.GetLength(0) == 0)
+						if (audioFiles.GetLength(0) == 0 || Directory.GetFiles(path, "*.log").Length == 0)
 						{
 							TraversFolders(formX, path, stringbuilderX, ref counterX);
 						}

@@ -84,6 +84,10 @@ namespace WindowsAppDataConverter.Tests
             File.WriteAllText(Path.Combine(kind, "01 So What.flac"), "");
             File.WriteAllText(Path.Combine(kind, "01 So What.wav"), "");
 
+            string noLog = Path.Combine(root, "C", "Cream - Wheels of Fire");
+            Directory.CreateDirectory(noLog);
+            File.WriteAllText(Path.Combine(noLog, "01 White Room.flac"), "");
+
             using (var form = FormAt(root, "FLAC"))
                 Assert.Equal(new[] { "Operation complete." }, Ui.Click(form, "btnProcessLogs"));
 
