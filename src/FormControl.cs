@@ -830,6 +830,7 @@ namespace WindowsAppDataConverter
 		public static void ProcessAudioListingsFile(Form formX, string AudioListingFilePath, string CurrentDirectory, ref List<Artist> Artist_List, ref List<Album> Album_List, ref List<Song> Song_List, ref int CounterX)
 		{
 			int i = 0;				
+			StreamReader reader0 = null;
 			try
 			{
 				string tempPath;
@@ -843,7 +844,7 @@ namespace WindowsAppDataConverter
 				string stringX = string.Empty;			
 				FileInfo Audiofile = new FileInfo(AudioListingFilePath);
 				FileStream fs0 = new FileStream(AudioListingFilePath, FileMode.Open, FileAccess.Read);
-				StreamReader reader0 = new StreamReader(fs0);
+				reader0 = new StreamReader(fs0);
 				int tempInt = 0;
 				int _tempCounter = 0;
 				
@@ -1045,6 +1046,13 @@ namespace WindowsAppDataConverter
 			{
 				ErrMsgX(ex, i.ToString());
 				return;
+			}
+			finally
+			{
+				if (reader0 != null)
+				{
+					reader0.Close();
+				}
 			}
 		}
 		

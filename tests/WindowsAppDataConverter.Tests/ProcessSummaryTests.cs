@@ -48,6 +48,7 @@ namespace WindowsAppDataConverter.Tests
                 Assert.Equal("24", form.Controls["txtAlbumCount"].Text);
                 Assert.Equal("35", form.Controls["txtSongCount"].Text);
                 Assert.Equal(new object[] { "So What" }, ((ListBox)form.Controls["lstAudioFilesProcessed"]).Items.Cast<object>());
+                Assert.Equal(new[] { "Operation complete." }, Ui.Click(form, "btnProcessLogs"));
             }
 
             var cp1252 = Encoding.GetEncoding(1252);
