@@ -676,13 +676,11 @@ namespace WindowsAppDataConverter
 				{
 					((ProgressBar)formX.Controls["progressBarX"]).Value = 1;
 					string tempPath = strX + Path.DirectorySeparatorChar + "EAC Log Files Summary.Txt";
-					FileInfo Audiofile = new FileInfo(tempPath);
 					FileStream fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 					StreamWriter writer1 = new StreamWriter(fs0);
 					StringBuilder sbuildX = new StringBuilder();
 					bool boolX;
-					TotalCountX = 0;
-					TotalCountX = TotalCountX + FolderCount(strX, ((GroupBox)formX.Controls["grpFileFormat"]).Controls["txtSelectedValue"].Text.ToLower());
+					TotalCountX = FolderCount(strX, ((GroupBox)formX.Controls["grpFileFormat"]).Controls["txtSelectedValue"].Text.ToLower());
 						
 					if (TotalCountX > 100)
 					{
@@ -744,14 +742,13 @@ namespace WindowsAppDataConverter
 				List<Song> Song_List = new List<Song>();
 				
 				string tempPath = strX + Path.DirectorySeparatorChar + "EAC Log Files Summary.Txt";
-				FileInfo Audiofile = new FileInfo(tempPath);
 				FileStream fs0 = new FileStream(tempPath, FileMode.Open, FileAccess.Read);
 				StreamReader reader0 = new StreamReader(fs0);
 				
 				CounterX = 0;
 				while (!reader0.EndOfStream)
 				{
-					string temp = reader0.ReadLine();
+					reader0.ReadLine();
 					CounterX = CounterX + 1;
 				}
 				TotalCountX = CounterX;
@@ -765,7 +762,6 @@ namespace WindowsAppDataConverter
 				ProcessAudioListingsFile(formX, tempPath, strX, ref Artist_List, ref  Album_List, ref Song_List, ref CounterX);
 				
 				tempPath = strX + Path.DirectorySeparatorChar + "Artists.Txt";
-				Audiofile = new FileInfo(tempPath);
 				fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 				StreamWriter writer1 = new StreamWriter(fs0, Encoding.GetEncoding(1252));
 				
@@ -780,7 +776,6 @@ namespace WindowsAppDataConverter
 				fs0.Dispose();
 				
 				tempPath = strX + Path.DirectorySeparatorChar + "Albums.Txt";
-				Audiofile = new FileInfo(tempPath);
 				fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 				writer1 = new StreamWriter(fs0, Encoding.GetEncoding(1252));
 				
@@ -796,7 +791,6 @@ namespace WindowsAppDataConverter
 				
 				
 				tempPath = strX + Path.DirectorySeparatorChar + "Songs.Txt";
-				Audiofile = new FileInfo(tempPath);
 				fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 				writer1 = new StreamWriter(fs0, Encoding.GetEncoding(1252));
 				
@@ -842,7 +836,6 @@ namespace WindowsAppDataConverter
 				List<FormControl.Song> tempListOfSongs = new List<Song>();
 				StringBuilder tempStringBuilder = new StringBuilder();
 				string stringX = string.Empty;			
-				FileInfo Audiofile = new FileInfo(AudioListingFilePath);
 				FileStream fs0 = new FileStream(AudioListingFilePath, FileMode.Open, FileAccess.Read);
 				reader0 = new StreamReader(fs0);
 				int tempInt = 0;
@@ -1063,7 +1056,6 @@ namespace WindowsAppDataConverter
 				DataValidation.TrackProperties[] Array_Temp1 = new DataValidation.TrackProperties[AudioFilesCount + 1];
 				DataValidation.TrackProperties[] Array_Temp2 = new DataValidation.TrackProperties[AudioFilesCount + 1];
 				
-				FileInfo Audiofile = new FileInfo(LogFilePath);
 				FileStream fs0 = new FileStream(LogFilePath, FileMode.Open, FileAccess.Read);
 				StreamReader reader0 = new StreamReader(fs0);
 				
@@ -1179,12 +1171,10 @@ namespace WindowsAppDataConverter
 					{
 						charArr2 = new char[10];
 						reader0.Read(charArr2,0,10);
-						tempString = new string(charArr2);
 						charArr2 = new char[5];
 						reader0.Read(charArr2,0,5);
 						tempString = new string(charArr2);
-						Single tempSingle = Single.Parse(tempString);
-						Array_Temp2[k].ExtractionSpeed = tempSingle;
+						Array_Temp2[k].ExtractionSpeed = Single.Parse(tempString);
 						reader0.ReadLine();
 						charArr2 = new char[18];
 						reader0.Read(charArr2,0,18);
@@ -1193,8 +1183,7 @@ namespace WindowsAppDataConverter
 					charArr2 = new char[6];
 					reader0.Read(charArr2,0,6);
 					tempString = new string(charArr2);
-					Single temp = Single.Parse(tempString);
-					Array_Temp2[k].Quality = temp;
+					Array_Temp2[k].Quality = Single.Parse(tempString);
 					reader0.ReadLine();
 
 					charArr2 = new char[13];
@@ -1267,8 +1256,7 @@ namespace WindowsAppDataConverter
 				
 				for (int l = 1; l <= Array_Temp1.Length - 1; l++)
 				{
-					DataValidation.TrackProperties TrackProperties1;
-					TrackProperties1 = new DataValidation.TrackProperties();
+					DataValidation.TrackProperties TrackProperties1 = new DataValidation.TrackProperties();
 					TrackProperties1.TrackNumber = Array_Temp1[l].TrackNumber;
 					TrackProperties1.Length = Array_Temp1[l].Length;
 					TrackProperties1.ExtractionSpeed = Array_Temp2[l].ExtractionSpeed;
@@ -1352,8 +1340,7 @@ namespace WindowsAppDataConverter
 
 							string imagefile = GetImageName(imagePath, query, logFile[0].Replace(".log",string.Empty));
 							
-							List<DataValidation.TrackProperties> AllTrackProperties;
-							AllTrackProperties = new List<DataValidation.TrackProperties>();
+							List<DataValidation.TrackProperties> AllTrackProperties = new List<DataValidation.TrackProperties>();
 							
 							ProcessLogFile(logFile[0],(int)audioFiles.GetLength(0), AllTrackProperties);
 							foreach (string _item in audioFiles)
