@@ -246,13 +246,13 @@ namespace WindowsAppDataConverter
 						
 					if (path.ToLower().Contains(search_hint.ToLower()))
 					{
-						return path.Replace(folderX.ToString() + Path.DirectorySeparatorChar,string.Empty);
+						return path.Replace(folderX + Path.DirectorySeparatorChar,string.Empty);
 					}
 				}
 				
 				if (tempString != string.Empty)
 				{
-					return tempString.Replace(folderX.ToString() + Path.DirectorySeparatorChar,string.Empty);
+					return tempString.Replace(folderX + Path.DirectorySeparatorChar,string.Empty);
 				}
 				return string.Empty;
 			}
@@ -269,9 +269,8 @@ namespace WindowsAppDataConverter
 			{
 				byte byteX = 0;
 				int i = 23;
-				foreach (DataValidation.ConstraintX controlX in FormControlX)
+				foreach (DataValidation.ConstraintX xcontrolX in FormControlX)
 				{	
-					DataValidation.ConstraintX xcontrolX = (DataValidation.ConstraintX)controlX;
 					switch (xcontrolX.Type)
 					{	
 						
@@ -542,7 +541,7 @@ namespace WindowsAppDataConverter
 					button.Visible = true;
 					button.Enabled = true;
 					formX.Controls.Add(button);
-					byteY = (byte)(byteY + 1);
+					byteY = byteY + 1;
 				}
 			}
 			catch (IndexOutOfRangeException ex)
@@ -599,7 +598,7 @@ namespace WindowsAppDataConverter
 				Control ctlX = ((RichTextBox)sender).Parent;
 				((RichTextBox)ctlX.Controls["richtxtFolderName"]).ContentsResized -= new ContentsResizedEventHandler(richTextBox_ContentsResized);
 				
-				RichTextBox rtxt = (RichTextBox)sender as RichTextBox;
+				RichTextBox rtxt = (RichTextBox)sender;
 				int tempInt = (int)Math.Round(e.NewRectangle.Height / 14d * e.NewRectangle.Width) + 10;
 				if (tempInt > 480)
 				{
@@ -684,14 +683,14 @@ namespace WindowsAppDataConverter
 						
 					if (TotalCountX > 100)
 					{
-						TotalCountX = (int)Math.Round((double)(TotalCountX * 1.10));
+						TotalCountX = (int)Math.Round(TotalCountX * 1.10);
 					}
 					else
 					{
-						TotalCountX = (int)Math.Round((double)(TotalCountX * 0.95));
+						TotalCountX = (int)Math.Round(TotalCountX * 0.95);
 					}
 					
-					ModuloCountX = (int)Math.Round((double)(TotalCountX / 100));
+					ModuloCountX = TotalCountX / 100;
 					CounterX = 0;
 					boolX = TraversFolders(formX, strX, sbuildX, ref CounterX);
 					
@@ -752,7 +751,7 @@ namespace WindowsAppDataConverter
 					CounterX = CounterX + 1;
 				}
 				TotalCountX = CounterX;
-				ModuloCountX = (int)Math.Round((double)(TotalCountX / 100));
+				ModuloCountX = TotalCountX / 100;
 				
 				reader0.Close();
 				reader0.Dispose();
@@ -767,7 +766,7 @@ namespace WindowsAppDataConverter
 				
 				foreach (FormControl.Artist artist in Artist_List)
 				{
-					writer1.WriteLine(artist.ID.ToString() + "¥" + artist.Description.ToString() + "¥" + artist.OrganizationalCategoryID.ToString() + "¥" + artist.SubRootPath.ToString() + "¥" );
+					writer1.WriteLine(artist.ID.ToString() + "¥" + artist.Description + "¥" + artist.OrganizationalCategoryID.ToString() + "¥" + artist.SubRootPath + "¥" );
 				}
 				
 				writer1.Close();
@@ -781,7 +780,7 @@ namespace WindowsAppDataConverter
 				
 				foreach (FormControl.Album album in Album_List)
 				{
-					writer1.WriteLine(album.ID.ToString() + "¥" + album.Description.ToString() + "¥" +  TranslateNULL(album.ArtistID) + "¥" + TranslateNULL(album.OriginalSourceID) + "¥" + TranslateNULL(album.OriginalPhysicalFormatID) + "¥" + TranslateNULL(album.CurrentFileFormatID) + "¥" + TranslateNULL(album.BitDepthID) + "¥" + TranslateNULL(album.SampleHertzFrequencyID) + "¥" + TranslateNULL(album.CompressionLevelID) + "¥" + TranslateNULL(album.AudioChannelsID) + "¥" + TranslateNULL(album.QualityAttributesID) + "¥" + album.NumberOfDiscs.ToString() + "¥" + album.SubRootPath.ToString() + "¥" + album.ImageName.ToString() + "¥" );
+					writer1.WriteLine(album.ID.ToString() + "¥" + album.Description + "¥" +  TranslateNULL(album.ArtistID) + "¥" + TranslateNULL(album.OriginalSourceID) + "¥" + TranslateNULL(album.OriginalPhysicalFormatID) + "¥" + TranslateNULL(album.CurrentFileFormatID) + "¥" + TranslateNULL(album.BitDepthID) + "¥" + TranslateNULL(album.SampleHertzFrequencyID) + "¥" + TranslateNULL(album.CompressionLevelID) + "¥" + TranslateNULL(album.AudioChannelsID) + "¥" + TranslateNULL(album.QualityAttributesID) + "¥" + album.NumberOfDiscs.ToString() + "¥" + album.SubRootPath + "¥" + album.ImageName + "¥" );
 				}
 				
 				writer1.Close();
@@ -796,7 +795,7 @@ namespace WindowsAppDataConverter
 				
 				foreach (FormControl.Song song in Song_List)
 				{
-					writer1.WriteLine(song.ID.ToString() + "¥" + song.Description.ToString() + "¥" + song.SortOrder.ToString() + "¥" +  song.AlbumID.ToString() + "¥" + TranslateNULL(song.CopyQualityID) + "¥" + song.LengthSeconds.ToString() + "¥" + TranslateBool(song.FadeInFadeOutDependency).ToString() + "¥" );
+					writer1.WriteLine(song.ID.ToString() + "¥" + song.Description + "¥" + song.SortOrder.ToString() + "¥" +  song.AlbumID.ToString() + "¥" + TranslateNULL(song.CopyQualityID) + "¥" + song.LengthSeconds.ToString() + "¥" + TranslateBool(song.FadeInFadeOutDependency).ToString() + "¥" );
 				}
 				
 				writer1.Close();
@@ -1191,7 +1190,7 @@ namespace WindowsAppDataConverter
 					tempString = new string(charArr2);
 					
 					//Get CRC Status
-					if ((tempString).Contains("Test CRC"))
+					if (tempString.Contains("Test CRC"))
 					{
 						charArr2 = new char[9];
 						reader0.Read(charArr2,0,9);
@@ -1279,7 +1278,7 @@ namespace WindowsAppDataConverter
 		{
 			try
 			{
-				string tempString = ((GroupBox)formX.Controls["grpFileFormat"]).Controls["txtSelectedValue"].Text.ToString();
+				string tempString = ((GroupBox)formX.Controls["grpFileFormat"]).Controls["txtSelectedValue"].Text;
 				string rootPath = formX.Controls["richtxtFolderName"].Text;	
 				foreach (string path in Directory.GetDirectories(CurrentDirectory))
 				{
@@ -1322,7 +1321,7 @@ namespace WindowsAppDataConverter
 							stringbuilderX.AppendLine();
 							stringbuilderX.AppendLine(CurrentDirectory.Replace(rootPath + Path.DirectorySeparatorChar , string.Empty));
 							stringbuilderX.AppendLine();
-							stringbuilderX.AppendLine(path.Replace(CurrentDirectory + Path.DirectorySeparatorChar, "").ToString());
+							stringbuilderX.AppendLine(path.Replace(CurrentDirectory + Path.DirectorySeparatorChar, ""));
 							stringbuilderX.AppendLine();
 							
 							string[] logFile = Directory.GetFiles(path, "*.log");
@@ -1342,7 +1341,7 @@ namespace WindowsAppDataConverter
 							
 							List<DataValidation.TrackProperties> AllTrackProperties = new List<DataValidation.TrackProperties>();
 							
-							ProcessLogFile(logFile[0],(int)audioFiles.GetLength(0), AllTrackProperties);
+							ProcessLogFile(logFile[0],audioFiles.GetLength(0), AllTrackProperties);
 							foreach (string _item in audioFiles)
 							{
 								stringbuilderX.AppendLine("   " + _item.Replace(path + Path.DirectorySeparatorChar ,""));
