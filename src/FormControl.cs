@@ -692,7 +692,7 @@ namespace WindowsAppDataConverter
 					
 					ModuloCountX = TotalCountX / 100;
 					CounterX = 0;
-					boolX = TraversFolders(formX, strX, sbuildX, ref CounterX);
+					boolX = TraverseFolders(formX, strX, sbuildX, ref CounterX);
 					
 					sbuildX.AppendLine("________________________________________________________________________________________");
 					writer1.Write(sbuildX);
@@ -1274,7 +1274,7 @@ namespace WindowsAppDataConverter
 			return;
 		}
 		
-		public static bool TraversFolders(Form formX, string CurrentDirectory, StringBuilder stringbuilderX, ref int counterX)
+		public static bool TraverseFolders(Form formX, string CurrentDirectory, StringBuilder stringbuilderX, ref int counterX)
 		{
 			try
 			{
@@ -1293,7 +1293,7 @@ namespace WindowsAppDataConverter
 						
 						if (audioFiles.GetLength(0) == 0 || Directory.GetFiles(path, "*.log").Length == 0)
 						{
-							TraversFolders(formX, path, stringbuilderX, ref counterX);
+							TraverseFolders(formX, path, stringbuilderX, ref counterX);
 						}
 						else
 						{
