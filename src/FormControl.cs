@@ -475,7 +475,7 @@ namespace WindowsAppDataConverter
 			}
 		}
 		
-		public static byte GetButtonWidth(params string[] ButtonAssignment)
+		public static byte GetButtonTextLength(params string[] ButtonAssignment)
 		{
 			byte byteX = 0;
 			try
@@ -500,7 +500,7 @@ namespace WindowsAppDataConverter
 			}
 		}
 		
-		private static sbyte SetButtonWidth(byte LengthX)
+		private static sbyte GetButtonWidth(byte LengthX)
 		{
 			try
 			{
@@ -525,15 +525,15 @@ namespace WindowsAppDataConverter
 		{
 			try
 			{
-				sbyte byteX = SetButtonWidth(GetButtonWidth(ButtonNames));
-				int byteY = 0;
-				int pos1 = formX.Width - byteX - 22;
-				int pos2 = formX.Height - (ButtonNames.Length * 30 + 79);
+				sbyte buttonWidth = GetButtonWidth(GetButtonTextLength(ButtonNames));
+				int buttonIndex = 0;
+				int buttonsLeft = formX.Width - buttonWidth - 22;
+				int buttonsTop = formX.Height - (ButtonNames.Length * 30 + 79);
 				foreach (string str in ButtonNames)
 				{
 					Button button = new Button();
-					button.Location = new Point(pos1, pos2 + (byteY * 30));
-					button.Size = new Size(byteX, 25);
+					button.Location = new Point(buttonsLeft, buttonsTop + (buttonIndex * 30));
+					button.Size = new Size(buttonWidth, 25);
 					button.Name = "btn" + str;
 					button.Text = AddSpaces(str);
 					button.BackColor = Color.FromArgb(242,238,189);
@@ -541,7 +541,7 @@ namespace WindowsAppDataConverter
 					button.Visible = true;
 					button.Enabled = true;
 					formX.Controls.Add(button);
-					byteY = byteY + 1;
+					buttonIndex = buttonIndex + 1;
 				}
 			}
 			catch (IndexOutOfRangeException ex)
