@@ -1052,8 +1052,8 @@ namespace WindowsAppDataConverter
 		{
 			try
 			{
-				DataValidation.TrackProperties[] Array_Temp1 = new DataValidation.TrackProperties[AudioFilesCount + 1];
-				DataValidation.TrackProperties[] Array_Temp2 = new DataValidation.TrackProperties[AudioFilesCount + 1];
+				DataValidation.TrackProperties[] TocTracks = new DataValidation.TrackProperties[AudioFilesCount + 1];
+				DataValidation.TrackProperties[] ExtractedTracks = new DataValidation.TrackProperties[AudioFilesCount + 1];
 				
 				FileStream fs0 = new FileStream(LogFilePath, FileMode.Open, FileAccess.Read);
 				StreamReader reader0 = new StreamReader(fs0);
@@ -1082,13 +1082,13 @@ namespace WindowsAppDataConverter
 					{
 						stringX = "Questionable Audio Quality";
 					}
-					Array_Temp1[i].TrackNumber = tempInt;
+					TocTracks[i].TrackNumber = tempInt;
 					charArr1 = new char[14];
 					reader0.Read(charArr1,0,14);
 					charArr1 = new char[9];
 					reader0.Read(charArr1,0,9);
 					tempString = new string(charArr1);
-					Array_Temp1[i].Length = tempString;
+					TocTracks[i].Length = tempString;
 					reader0.ReadLine();
 				}
 				
@@ -1162,7 +1162,7 @@ namespace WindowsAppDataConverter
 					
 					if (tempString.Contains("Track"))
 					{
-						Array_Temp2[k].ExtractionSpeed = 0f;
+						ExtractedTracks[k].ExtractionSpeed = 0f;
 						charArr2 = new char[7];
 						reader0.Read(charArr2,0,7);
 					}
@@ -1173,7 +1173,7 @@ namespace WindowsAppDataConverter
 						charArr2 = new char[5];
 						reader0.Read(charArr2,0,5);
 						tempString = new string(charArr2);
-						Array_Temp2[k].ExtractionSpeed = Single.Parse(tempString);
+						ExtractedTracks[k].ExtractionSpeed = Single.Parse(tempString);
 						reader0.ReadLine();
 						charArr2 = new char[18];
 						reader0.Read(charArr2,0,18);
@@ -1182,7 +1182,7 @@ namespace WindowsAppDataConverter
 					charArr2 = new char[6];
 					reader0.Read(charArr2,0,6);
 					tempString = new string(charArr2);
-					Array_Temp2[k].Quality = Single.Parse(tempString);
+					ExtractedTracks[k].Quality = Single.Parse(tempString);
 					reader0.ReadLine();
 
 					charArr2 = new char[13];
@@ -1203,16 +1203,16 @@ namespace WindowsAppDataConverter
 						string tempString_2 = new string(charArr2);
 						if (tempString == tempString_2)
 						{
-							Array_Temp2[k].CRCIntegrity = true;
+							ExtractedTracks[k].CRCIntegrity = true;
 						}
 						else
 						{
-							Array_Temp2[k].CRCIntegrity = false;
+							ExtractedTracks[k].CRCIntegrity = false;
 						}
 					}
 					else
 					{
-						Array_Temp2[k].CRCIntegrity = false;
+						ExtractedTracks[k].CRCIntegrity = false;
 					}
 
 					reader0.ReadLine();
@@ -1222,11 +1222,11 @@ namespace WindowsAppDataConverter
 					
 					if (tempString.Contains("Accurately ripped"))
 					{
-						Array_Temp2[k].Accurate = true;
+						ExtractedTracks[k].Accurate = true;
 					}
 					else
 					{
-						Array_Temp2[k].Accurate = false;
+						ExtractedTracks[k].Accurate = false;
 					}
 
 					//Get Copy section
@@ -1234,11 +1234,11 @@ namespace WindowsAppDataConverter
 
 					if (tempString.Contains("OK"))
 					{
-						Array_Temp2[k].CopyOK = true;
+						ExtractedTracks[k].CopyOK = true;
 					}
 					else
 					{
-						Array_Temp2[k].CopyOK = false;
+						ExtractedTracks[k].CopyOK = false;
 					}
 
 					if (k != AudioFilesCount)
@@ -1253,16 +1253,16 @@ namespace WindowsAppDataConverter
 				
 				//Define proper quality, accuracy, etc
 				
-				for (int l = 1; l <= Array_Temp1.Length - 1; l++)
+				for (int l = 1; l <= TocTracks.Length - 1; l++)
 				{
 					DataValidation.TrackProperties TrackProperties1 = new DataValidation.TrackProperties();
-					TrackProperties1.TrackNumber = Array_Temp1[l].TrackNumber;
-					TrackProperties1.Length = Array_Temp1[l].Length;
-					TrackProperties1.ExtractionSpeed = Array_Temp2[l].ExtractionSpeed;
-					TrackProperties1.Quality = Array_Temp2[l].Quality;
-					TrackProperties1.CRCIntegrity = Array_Temp2[l].CRCIntegrity;
-					TrackProperties1.Accurate = Array_Temp2[l].Accurate;
-					TrackProperties1.CopyOK = Array_Temp2[l].CopyOK;
+					TrackProperties1.TrackNumber = TocTracks[l].TrackNumber;
+					TrackProperties1.Length = TocTracks[l].Length;
+					TrackProperties1.ExtractionSpeed = ExtractedTracks[l].ExtractionSpeed;
+					TrackProperties1.Quality = ExtractedTracks[l].Quality;
+					TrackProperties1.CRCIntegrity = ExtractedTracks[l].CRCIntegrity;
+					TrackProperties1.Accurate = ExtractedTracks[l].Accurate;
+					TrackProperties1.CopyOK = ExtractedTracks[l].CopyOK;
 					AllTrackProperties.Add(TrackProperties1);
 				}
 
