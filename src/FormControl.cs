@@ -828,7 +828,7 @@ namespace WindowsAppDataConverter
 			{
 				string tempPath;
 				string tempString = string.Empty;
-				int tempInt2 = 0;
+				int foundArtistID = 0;
 				Artist artist = new Artist();
 				Album album = new Album();
 				Song song = new Song();
@@ -886,7 +886,7 @@ namespace WindowsAppDataConverter
 						_tempCounter = tempString.IndexOf(" - ");
 						artist.Description = tempString.Substring(0,_tempCounter);
 						album.Description = tempString.Substring(_tempCounter + 3);
-						tempInt2 = FindArtist(ref Artist_List, artist.Description);
+						foundArtistID = FindArtist(ref Artist_List, artist.Description);
 					}
 					else
 					{
@@ -901,13 +901,13 @@ namespace WindowsAppDataConverter
 							artist.Description = tempString;
 							album.Description = string.Empty;
 						}
-						tempInt2 = FindArtist(ref Artist_List, artist.Description);
+						foundArtistID = FindArtist(ref Artist_List, artist.Description);
 						
 						((TextBox)formX.Controls["txtAlbumCount"]).Text = album.ID.ToString();
 						((TextBox)formX.Controls["txtAlbumCount"]).Refresh();
 					}
 					
-					if (tempInt2 == 0)
+					if (foundArtistID == 0)
 					{
 						artist.ID = artist.ID + 1;
 						album.ArtistID = artist.ID;
@@ -919,7 +919,7 @@ namespace WindowsAppDataConverter
 					}
 					else
 					{
-						album.ArtistID = tempInt2;
+						album.ArtistID = foundArtistID;
 					}
 					
 					album.ID = album.ID + 1;
@@ -963,19 +963,19 @@ namespace WindowsAppDataConverter
 					i = i + 1;
 					
 					Song _song = new Song();
-					int tempInt3 = 0;
-					int tempInt4 = 0;
+					int lengthIndex = 0;
+					int songIndex = 0;
 					
 					while (tempStringBuilder.ToString() != string.Empty)
 					{
-						tempInt3 = tempInt3 + 1;
-						tempInt4 = 0;
+						lengthIndex = lengthIndex + 1;
+						songIndex = 0;
 						tempInt = short.Parse(tempStringBuilder.ToString().Substring(0,2));
 							
 						foreach (Song querySong in tempListOfSongs)
 						{
-							tempInt4 = tempInt4 + 1;
-							if (tempInt3 == tempInt4)
+							songIndex = songIndex + 1;
+							if (lengthIndex == songIndex)
 							{
 								_song = new Song();
 								_song.AlbumID = querySong.AlbumID;
