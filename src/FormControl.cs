@@ -670,16 +670,16 @@ namespace WindowsAppDataConverter
 			((Button)formX.Controls["btnBrowseFolders"]).Enabled = false;
 			try
 			{
-				string strX = ((RichTextBox)formX.Controls["richtxtFolderName"]).Text;
-				if (Directory.Exists(strX))
+				string rootPath = ((RichTextBox)formX.Controls["richtxtFolderName"]).Text;
+				if (Directory.Exists(rootPath))
 				{
 					((ProgressBar)formX.Controls["progressBarX"]).Value = 1;
-					string tempPath = strX + Path.DirectorySeparatorChar + "EAC Log Files Summary.Txt";
+					string tempPath = rootPath + Path.DirectorySeparatorChar + "EAC Log Files Summary.Txt";
 					FileStream fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 					StreamWriter writer1 = new StreamWriter(fs0);
 					StringBuilder sbuildX = new StringBuilder();
 					bool boolX;
-					TotalCountX = FolderCount(strX, ((GroupBox)formX.Controls["grpFileFormat"]).Controls["txtSelectedValue"].Text.ToLower());
+					TotalCountX = FolderCount(rootPath, ((GroupBox)formX.Controls["grpFileFormat"]).Controls["txtSelectedValue"].Text.ToLower());
 						
 					if (TotalCountX > 100)
 					{
@@ -692,7 +692,7 @@ namespace WindowsAppDataConverter
 					
 					ModuloCountX = TotalCountX / 100;
 					CounterX = 0;
-					boolX = TraverseFolders(formX, strX, sbuildX, ref CounterX);
+					boolX = TraverseFolders(formX, rootPath, sbuildX, ref CounterX);
 					
 					sbuildX.AppendLine("________________________________________________________________________________________");
 					writer1.Write(sbuildX);
@@ -734,13 +734,13 @@ namespace WindowsAppDataConverter
 			try
 			{
 				((ProgressBar)formX.Controls["progressBarX"]).Value = 0;
-				string strX = ((RichTextBox)formX.Controls["richtxtFolderName"]).Text;
+				string rootPath = ((RichTextBox)formX.Controls["richtxtFolderName"]).Text;
 				StringBuilder sbuildX = new StringBuilder();
 				List<Artist> Artist_List = new List<Artist>();
 				List<Album> Album_List = new List<Album>();
 				List<Song> Song_List = new List<Song>();
 				
-				string tempPath = strX + Path.DirectorySeparatorChar + "EAC Log Files Summary.Txt";
+				string tempPath = rootPath + Path.DirectorySeparatorChar + "EAC Log Files Summary.Txt";
 				FileStream fs0 = new FileStream(tempPath, FileMode.Open, FileAccess.Read);
 				StreamReader reader0 = new StreamReader(fs0);
 				
@@ -758,9 +758,9 @@ namespace WindowsAppDataConverter
 				fs0.Close();
 				fs0.Dispose();
 
-				ProcessAudioListingsFile(formX, tempPath, strX, ref Artist_List, ref  Album_List, ref Song_List, ref CounterX);
+				ProcessAudioListingsFile(formX, tempPath, rootPath, ref Artist_List, ref  Album_List, ref Song_List, ref CounterX);
 				
-				tempPath = strX + Path.DirectorySeparatorChar + "Artists.Txt";
+				tempPath = rootPath + Path.DirectorySeparatorChar + "Artists.Txt";
 				fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 				StreamWriter writer1 = new StreamWriter(fs0, Encoding.GetEncoding(1252));
 				
@@ -774,7 +774,7 @@ namespace WindowsAppDataConverter
 				fs0.Close();
 				fs0.Dispose();
 				
-				tempPath = strX + Path.DirectorySeparatorChar + "Albums.Txt";
+				tempPath = rootPath + Path.DirectorySeparatorChar + "Albums.Txt";
 				fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 				writer1 = new StreamWriter(fs0, Encoding.GetEncoding(1252));
 				
@@ -789,7 +789,7 @@ namespace WindowsAppDataConverter
 				fs0.Dispose();
 				
 				
-				tempPath = strX + Path.DirectorySeparatorChar + "Songs.Txt";
+				tempPath = rootPath + Path.DirectorySeparatorChar + "Songs.Txt";
 				fs0 = new FileStream(tempPath, FileMode.Create, FileAccess.Write);
 				writer1 = new StreamWriter(fs0, Encoding.GetEncoding(1252));
 				
@@ -1278,18 +1278,18 @@ namespace WindowsAppDataConverter
 		{
 			try
 			{
-				string tempString = ((GroupBox)formX.Controls["grpFileFormat"]).Controls["txtSelectedValue"].Text;
+				string fileFormat = ((GroupBox)formX.Controls["grpFileFormat"]).Controls["txtSelectedValue"].Text;
 				string rootPath = formX.Controls["richtxtFolderName"].Text;	
 				foreach (string path in Directory.GetDirectories(CurrentDirectory))
 				{
-					if (tempString == "Other" || tempString == string.Empty || tempString.Length > 4)
+					if (fileFormat == "Other" || fileFormat == string.Empty || fileFormat.Length > 4)
 					{
 						MessageBox.Show("Select file type from radio button list. If 'Other' format selected then type in file format in text box (no * or periods)");
 						return false;
 					}
 					else
 					{
-						string[] audioFiles = Directory.GetFiles(path, "*." + tempString.ToLower()).OrderBy(f => f).ToArray();
+						string[] audioFiles = Directory.GetFiles(path, "*." + fileFormat.ToLower()).OrderBy(f => f).ToArray();
 						
 						if (audioFiles.GetLength(0) == 0 || Directory.GetFiles(path, "*.log").Length == 0)
 						{
