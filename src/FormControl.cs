@@ -198,8 +198,8 @@ namespace WindowsAppDataConverter
 		
 		public static int FolderCount(string CurrentDirectory, string FileFormat)
 		{
-			int i1 = 0;
-			int i2 = 0;
+			int albumFolders = 0;
+			int deeperAlbumFolders = 0;
 			try
 			{
 				foreach (string path in Directory.GetDirectories(CurrentDirectory))
@@ -207,19 +207,19 @@ namespace WindowsAppDataConverter
 					string[] audioFiles = Directory.GetFiles(path, "*." + FileFormat);
 					if (audioFiles.GetLength(0) == 0)
 					{
-						i2 = i2 + FolderCount(path, FileFormat);
+						deeperAlbumFolders = deeperAlbumFolders + FolderCount(path, FileFormat);
 					}
 					else
 					{
-						i1 = i1 + 1;
+						albumFolders = albumFolders + 1;
 					}
 				}
-				return (i1 + i2);
+				return (albumFolders + deeperAlbumFolders);
 			}
 			catch (Exception ex)
 			{
 				ErrMsgX(ex);
-				return i1;
+				return albumFolders;
 			}
 		}
 		
@@ -232,16 +232,16 @@ namespace WindowsAppDataConverter
 					return string.Empty;
 				}
 				
-				System.Int64 tempCounter = 0;
-				string tempString = string.Empty;
+				long largestSize = 0;
+				string largestImage = string.Empty;
 				
 				foreach (string path in ImagesPathX)
 				{
 					FileInfo file = new FileInfo(path);					
-					if (file.Length > tempCounter)
+					if (file.Length > largestSize)
 					{
-						tempCounter = file.Length;
-						tempString = path;
+						largestSize = file.Length;
+						largestImage = path;
 					}
 						
 					if (path.ToLower().Contains(search_hint.ToLower()))
@@ -250,9 +250,9 @@ namespace WindowsAppDataConverter
 					}
 				}
 				
-				if (tempString != string.Empty)
+				if (largestImage != string.Empty)
 				{
-					return tempString.Replace(folderX + Path.DirectorySeparatorChar,string.Empty);
+					return largestImage.Replace(folderX + Path.DirectorySeparatorChar,string.Empty);
 				}
 				return string.Empty;
 			}
