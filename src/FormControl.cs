@@ -849,17 +849,17 @@ namespace WindowsAppDataConverter
 				i = i + 1;
 				
 				int CounterY = 0;
-				int tempm = 0;
+				int linesSinceIncrement = 0;
 				while (!reader0.EndOfStream)
 				{
 					//Increment progress bar
 					CounterX = i - CounterY;
 					CounterY = i;
-					tempm = tempm + CounterX;				
-					if (tempm >= ModuloCountX)
+					linesSinceIncrement = linesSinceIncrement + CounterX;				
+					if (linesSinceIncrement >= ModuloCountX)
 					{
 						((ProgressBar)formX.Controls["progressBarX"]).Increment(1);
-						tempm = tempm - ModuloCountX;
+						linesSinceIncrement = linesSinceIncrement - ModuloCountX;
 					}
 					
 					reader0.ReadLine();
