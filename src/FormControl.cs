@@ -1290,8 +1290,9 @@ namespace WindowsAppDataConverter
 					else
 					{
 						string[] audioFiles = Directory.GetFiles(path, "*." + fileFormat.ToLower()).OrderBy(f => f).ToArray();
+						string[] logFile = Directory.GetFiles(path, "*.log");
 						
-						if (audioFiles.GetLength(0) == 0 || Directory.GetFiles(path, "*.log").Length == 0)
+						if (audioFiles.GetLength(0) == 0 || logFile.Length == 0)
 						{
 							TraverseFolders(formX, path, stringbuilderX, ref counterX);
 						}
@@ -1324,8 +1325,6 @@ namespace WindowsAppDataConverter
 							stringbuilderX.AppendLine(path.Replace(CurrentDirectory + Path.DirectorySeparatorChar, ""));
 							stringbuilderX.AppendLine();
 							
-							string[] logFile = Directory.GetFiles(path, "*.log");
-
 							IEnumerable<String> query = Directory.GetFiles(path, "*.*").Where(s => s.ToLower().EndsWith(".jpg") || s.ToLower().EndsWith(".bmp") || s.ToLower().EndsWith(".png") || s.ToLower().EndsWith(".gif") || s.ToLower().EndsWith(".jpeg"));
 
 							// If imagefile not found within audiofile folder, traverse up one directory to find it
